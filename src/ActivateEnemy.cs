@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Damage to this object wakes every listed enemy; each gets GotActive(true), so it alarms only a
+/// small radius.
+/// </summary>
+public class ActivateEnemy : MonoBehaviour {
+
+    public GameObject[] enemy;
+
+    void ApplyDamage(float damage)
+    {
+        foreach (GameObject my_emenemy in enemy)
+        {
+            my_emenemy.SendMessage("GotActive", true, SendMessageOptions.DontRequireReceiver);
+        }
+
+    }
+    
+}
