@@ -26,6 +26,9 @@ public class AnimationController : MonoBehaviour {
     //control animations in animation component
     public void UpdateAnimation(AnimationType index)
     {
+        // While locked the current clip is kept.
+        if (locked)
+            return;
         // Every clip field must be assigned; a null clip throws when its case is reached.
         switch (index)
         {

@@ -65,6 +65,7 @@ public class EnemyAttack : MonoBehaviour {
             {
                 lastShootingTime = Time.time;
                 FireOneShot();
+                muzzle.SetActive(true);
                 Invoke("MuzzleOff", 0.1f);
             }
         }
@@ -159,6 +160,7 @@ public class EnemyAttack : MonoBehaviour {
 
     void MuzzleOff()
     {
+        muzzle.SetActive(false);
     }
 
     void RayCastDetection()

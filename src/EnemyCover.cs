@@ -40,7 +40,7 @@ public class EnemyCover : MonoBehaviour {
         if(EnemiesCoverPointsManager.instance)
         {
             //getting closest cover point
-            EnemiesCoverPointsManager.instance.QueueToGetClosestCoverPoint(enemyAI.Player.position,this);
+            EnemiesCoverPointsManager.instance.QueueToGetClosestCoverPoint(transform.position,this);
             
             // Waits until the manager calls SetCoverPoint; if no point ever frees, this waits for
             // ever.

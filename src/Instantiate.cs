@@ -5,8 +5,9 @@ public class Instantiate : MonoBehaviour {
     public Transform _zombie;
 	// Use this for initialization
 	void Start () {
-        // Spawns one copy regardless of _Instantiate_Zombies.
-        Instantiate(_zombie, transform.position, Quaternion.identity);
+        // Spawns _Instantiate_Zombies copies.
+        for (int i = 0; i < _Instantiate_Zombies; i++)
+            Instantiate(_zombie, transform.position, Quaternion.identity);
 	}
 	
 	// Update is called once per frame
