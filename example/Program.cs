@@ -92,8 +92,11 @@ static class Program
         {
             first.SendMessage("ApplyDamage", 60f);
             first.SendMessage("OnParticleCollision");
+            Console.WriteLine("Enemy 1 hit: " + first.GetComponent<Animation>().playing + ", health " + first.GetComponent<EnemyHealth>().health);
             Scene.Run(1, report);
         }
+        GameObject dropped = GameObject.FindGameObjectWithTag("weapon");
+        Console.WriteLine("dropped gun at " + dropped.transform.position + ", velocity " + dropped.GetComponent<Rigidbody>().velocity);
         Console.WriteLine("-- an item is pickable; the pick-up button is touched");
         player.pickableitem = true;
         Input.touches = new[] { new Touch { fingerId = 1, position = new Vector2(0.7f * Screen.width, 0.4f * Screen.height), phase = TouchPhase.Began } };

@@ -68,6 +68,7 @@ public static class Scene
         go.AddComponent<EnemyHealth>().bodyTime = 3;
         ThrowWeapon thrower = go.AddComponent<ThrowWeapon>();
         thrower.weapon = Make("Dropped gun", Vector3.zero);
+        thrower.weapon.tag = "weapon";
         thrower.weapon.AddComponent<Rigidbody>();
         thrower.weapon.SetActive(false);
         thrower.gunInstantiatePoint = go.transform;
