@@ -84,7 +84,8 @@ public class EnemiesCoverPointsManager : MonoBehaviour {
         }
         else
         {
-            // With no free point it restarts the search and keeps retrying until one frees up.
+            // With no free point it waits a frame, restarts the search and keeps retrying until one frees up.
+            yield return new WaitForSeconds(0);
             StartCoroutine(GetClosestCoverPoint(pos, index));
             Debug.Log("No Cover Point Found!" + gameObject.name);
         }

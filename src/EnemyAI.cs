@@ -19,7 +19,7 @@ public class EnemyAI : MonoBehaviour
     private bool isDead = false;
     
     /// <summary>
-    /// Destroyed on death so the body stops taking hits.
+    /// Hidden on death so the body stops taking hits, shown again on respawn.
     /// </summary>
     public GameObject colliderss;
 
@@ -139,8 +139,8 @@ public class EnemyAI : MonoBehaviour
     /// </summary>
     public void GotActive(bool nearbyOnly = false)
     {
-        // Dead enemies ignore alarms.
-        if (isDead) { }
+        // Dead or already active enemies ignore alarms, so enemies don't keep waking each other.
+        if (isDead || isActive) { }
         else
         {
             isActive = true;
@@ -221,6 +221,9 @@ public class EnemyAI : MonoBehaviour
         transform.position = position;
         transform.rotation = rotation;
         goneOffline = false;
+        GotDeactive();
+        navMeshAgent.Resume();
+        if (colliderss) colliderss.SetActive(true);
         anim.locked = false;
         canChase = true;
         anim.locked = false;
@@ -244,7 +247,7 @@ public class EnemyAI : MonoBehaviour
         StartCoroutine("AlarmNearbyEnemy", 10);
         if (colliderss)
         {
-            Destroy(colliderss);
+            colliderss.SetActive(false);
         }
     }
 

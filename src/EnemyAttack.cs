@@ -136,6 +136,8 @@ public class EnemyAttack : MonoBehaviour {
             else if (hit.collider.name == "Cube")
             {
                 //If a barrel is hit
+                // Hidden first: Destroy waits for the frame end, and the next shot must pass the barrel.
+                hit.collider.transform.parent.gameObject.SetActive(false);
                 Destroy(hit.collider.transform.parent.gameObject);
                 FireOneShot();
             }

@@ -36,6 +36,7 @@ public class EnemyCover : MonoBehaviour {
         //Changing Cover Make privous cover free
         if(coverPointIndex!=-1)
         EnemiesCoverPointsManager.instance.allPoints[coverPointIndex].occupied = false;
+        coverPointIndex = -1;
 
         if(EnemiesCoverPointsManager.instance)
         {

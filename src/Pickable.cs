@@ -30,7 +30,7 @@ public class Pickable : MonoBehaviour {
                     // Touch y starts at the bottom, GUI y at the top, so it is flipped before the
                     // hit test.
                     firstTouchPos.y = Screen.height - firstTouchPos.y;
-                    if (pickableRect.Contains(firstTouchPos))
+                    if (pickableRect.Contains(firstTouchPos) || touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary)
                         {
@@ -39,7 +39,7 @@ public class Pickable : MonoBehaviour {
                         }
                         else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                         {
-                            // Release counts only for the finger that pressed the button.
+                            // Release counts only for the finger that pressed the button, wherever it lifts.
                             if (touch.fingerId == fireFingerId)
                             {
                                 fps.InputComponent.useHold = false;

@@ -122,10 +122,15 @@ namespace UnityEngine
             return true;
         }
 
-        // Halts the agent until its object is activated again.
+        // Halts the agent until Resume or its object is activated again.
         public void Stop()
         {
             stopped = true;
+        }
+
+        public void Resume()
+        {
+            stopped = false;
         }
 
         void OnEnable()

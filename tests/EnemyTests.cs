@@ -92,6 +92,7 @@ public class EnemyTests : SceneTest
         Assert.True(farther.amIActive());
         Scene.Run(3);
         Assert.False(outside.amIActive());
+        Assert.DoesNotContain(Host.routines, r => r.owner is EnemyAI);
 
         ActivateEnemy alarm = Scene.Make("Alarm", Vector3.zero).AddComponent<ActivateEnemy>();
         alarm.enemy = new[] { outside.gameObject };
@@ -133,6 +134,12 @@ public class EnemyTests : SceneTest
         Assert.False(points[0].occupied);
         Scene.Run(0.5f);
         Assert.True(Near(enemy.transform.position, new Vector3(7, 0, 0)));
+        points[2].occupied = false;
+        enemy.transform.position = new Vector3(6, 0, -3);
+        enemy.GetComponent<EnemyCover>().FindAndHideUnderCover();
+        Scene.Run(2);
+        Assert.True(points[2].occupied && !points[1].occupied);
+        Assert.True(Near(enemy.transform.position, new Vector3(6, 0, -1)));
     }
 
     [Fact]
@@ -152,6 +159,13 @@ public class EnemyTests : SceneTest
         points[1].occupied = false;
         Until(() => enemy.GetComponent<EnemyCover>().coverStatus == CoverStatus.Fire);
         Assert.True(points[1].occupied);
+
+        Host.Clear();
+        Scene.CoverPoints();
+        enemy = Scene.Enemy("Enemy", Vector3.zero, Scene.Player(new Vector3(0, 0, 8)).transform);
+        Scene.Run(1);
+        Assert.True(enemy.amIActive());
+        Assert.Contains("No Cover Point Found!Cover points", Host.log);
     }
 
     [Fact]
@@ -200,6 +214,7 @@ public class EnemyTests : SceneTest
         Scene.Box(Scene.Make("Cube", barrel.transform.position, barrel.transform), Vector3.one);
         Host.Step(Scene.Frame);
         enemy.enemyAttack.FireOneShot();
+        Host.Step(Scene.Frame);
         Assert.False(barrel);
         Assert.Equal(40, player.hitPoints);
         Assert.Equal(28, enemy.enemyAttack.bulletsLeft);

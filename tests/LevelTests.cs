@@ -46,7 +46,7 @@ public class LevelTests : SceneTest
         Assert.Equal(1, GameManager._enemiesKilled);
         Assert.Equal(2, GameManager._enemiesToBeKilled);
         Assert.False(EnemiesCoverPointsManager.instance.allPoints[0].occupied);
-        Assert.False(enemy.colliderss);
+        Assert.False(enemy.colliderss.activeSelf);
         enemy.GotActive();
         Assert.False(enemy.amIActive());
         enemy.navMeshAgent.SetDestination(new Vector3(5, 0, 0));
@@ -94,6 +94,8 @@ public class LevelTests : SceneTest
         Assert.Equal(0, enemy.transform.eulerAngles.y, 3);
         Assert.Equal("idle", Clip(enemy));
         Assert.False(enemy.anim.locked);
+        Assert.False(enemy.amIActive());
+        Assert.True(enemy.colliderss.activeSelf);
         enemy.SendMessage("ApplyDamage", 100f);
         Assert.Equal("die", Clip(enemy));
     }

@@ -128,7 +128,13 @@ public class MenuTests : SceneTest
         Input.touches = new[] { new Touch { fingerId = 1, position = inside, phase = TouchPhase.Canceled } };
         Host.Step(Scene.Frame);
         Assert.False(player.InputComponent.useHold);
-        Input.touches = new[] { new Touch { fingerId = 1, position = new Vector2(0.7f * Screen.width, 0.9f * Screen.height), phase = TouchPhase.Began } };
+        Vector2 outside = new Vector2(0.7f * Screen.width, 0.9f * Screen.height);
+        Input.touches = new[] { new Touch { fingerId = 1, position = outside, phase = TouchPhase.Began } };
+        Host.Step(Scene.Frame);
+        Assert.False(player.InputComponent.useHold);
+        Input.touches = new[] { new Touch { fingerId = 1, position = inside, phase = TouchPhase.Began } };
+        Host.Step(Scene.Frame);
+        Input.touches = new[] { new Touch { fingerId = 1, position = outside, phase = TouchPhase.Ended } };
         Host.Step(Scene.Frame);
         Assert.False(player.InputComponent.useHold);
         Input.touches = new Touch[0];
