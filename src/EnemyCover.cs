@@ -34,9 +34,7 @@ public class EnemyCover : MonoBehaviour {
     public IEnumerator UpdateCoverPoint()
     {
         //Changing Cover Make privous cover free
-        if(coverPointIndex!=-1)
-        EnemiesCoverPointsManager.instance.allPoints[coverPointIndex].occupied = false;
-        coverPointIndex = -1;
+        ResetCoverPoint();
 
         if(EnemiesCoverPointsManager.instance)
         {
