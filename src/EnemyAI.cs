@@ -276,7 +276,7 @@ public class EnemyAI : MonoBehaviour
     /// IN THIS Case Y axis is not Taken into Account
     /// </summary>
     /// <returns></returns>
-    float GetDistanceIngnoringHeight()
+    float GetDistanceIgnoringHeight()
     {
         return Vector3.Distance(Player.position, new Vector3(transform.position.x, Player.position.y, transform.position.z));
     }

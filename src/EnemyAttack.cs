@@ -170,9 +170,9 @@ public class EnemyAttack : MonoBehaviour {
         RaycastHit hit;
         Physics.Raycast(transform.position, transform.forward, out hit);
         Vector3 a = hit.point - transform.position;
-        Vector3 refrection = Vector3.Reflect(a, hit.normal);
+        Vector3 reflection = Vector3.Reflect(a, hit.normal);
         Debug.DrawLine(transform.position, hit.point, Color.green);
-        Debug.DrawRay(hit.point, refrection, Color.red);
+        Debug.DrawRay(hit.point, reflection, Color.red);
 
     }
 }

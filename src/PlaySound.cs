@@ -18,9 +18,9 @@ public class PlaySound : MonoBehaviour {
 	
 	}
 
-   public void  PlayClipAtPoint(AudioClip clip, Vector3 postion)
+   public void  PlayClipAtPoint(AudioClip clip, Vector3 position)
     {
         // Each call creates its own temporary source at the point.
-        AudioSource.PlayClipAtPoint(clip, postion);
+        AudioSource.PlayClipAtPoint(clip, position);
     }
 }

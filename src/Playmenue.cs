@@ -10,7 +10,7 @@ public class Playmenue : MonoBehaviour
 	public Sprite SoundOff, SoundOn;
 	[HideInInspector]
 	public bool _exit ;
-	bool sowQuit;
+	bool showQuit;
 	/// <summary>
 	/// Reapplies the saved sound setting on both pause and resume, because the pause flag is not
 	/// checked.
@@ -42,7 +42,7 @@ public class Playmenue : MonoBehaviour
 
 		Chartboost.cacheInterstitial(CBLocation.Default);
 		
-		StartCoroutine(chartbost());
+		StartCoroutine(ShowChartboost());
 				// Back opens the quit dialog only while this is true; PlayButtonClick clears it.
 				_exit = true;
 				if( PlayerPrefs.GetInt("SOUND",1) == 0)
@@ -56,7 +56,7 @@ public class Playmenue : MonoBehaviour
 					menuButtons.transform.FindChild("soundOnButton").GetComponent<Image>().sprite = SoundOn;
 				}
 	}
-	IEnumerator chartbost()
+	IEnumerator ShowChartboost()
 		{
 			Chartboost.showInterstitial(CBLocation.Default);
 			
@@ -67,9 +67,9 @@ public class Playmenue : MonoBehaviour
 	
 		if(Input.GetKeyDown(KeyCode.Escape)  && _exit)
 		{
-			// Each Back press flips the dialog, so sowQuit must match its visibility.
-			sowQuit = !sowQuit;
-						if(sowQuit)
+			// Each Back press flips the dialog, so showQuit must match its visibility.
+			showQuit = !showQuit;
+						if(showQuit)
 						{
 			quitDialog.SetActive(true);
 			menuButtons.SetActive(false);
@@ -129,7 +129,7 @@ public class Playmenue : MonoBehaviour
 	
 	public  void  NoButtonClick (){
 		// Reset so the next Back press opens the dialog rather than closing it.
-		sowQuit = false;
+		showQuit = false;
 		quitDialog.SetActive(false);
 		menuButtons.SetActive(true);
 		
