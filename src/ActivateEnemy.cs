@@ -10,9 +10,9 @@ public class ActivateEnemy : MonoBehaviour {
 
     void ApplyDamage(float damage)
     {
-        foreach (GameObject my_emenemy in enemy)
+        foreach (GameObject enemyObject in enemy)
         {
-            my_emenemy.SendMessage("GotActive", true, SendMessageOptions.DontRequireReceiver);
+            enemyObject.SendMessage("GotActive", true, SendMessageOptions.DontRequireReceiver);
         }
 
     }

@@ -53,22 +53,22 @@ public class EnemiesCoverPointsManager : MonoBehaviour {
     public IEnumerator GetClosestCoverPoint(Vector3 pos, int index)
     {
         
-        int temp = -1;
+        int closest = -1;
         int occupiedCount = 0;
         for (int i = 0; i < allPoints.Length; i++)
         {
             if (!allPoints[i].occupied)
             {
-                if (temp == -1)
+                if (closest == -1)
                 {
-                    temp = i;
+                    closest = i;
                 }
                 else
                 {
-                    float tempPointDistFromEnemy = Vector3.Distance(allPoints[temp].Parent.position, pos);
+                    float closestPointDistFromEnemy = Vector3.Distance(allPoints[closest].Parent.position, pos);
                     float currentPointDistFromEnemy = Vector3.Distance(allPoints[i].Parent.position, pos);
-                    if (currentPointDistFromEnemy < tempPointDistFromEnemy)
-                        temp = i;
+                    if (currentPointDistFromEnemy < closestPointDistFromEnemy)
+                        closest = i;
                 }
             }
             else
@@ -78,9 +78,9 @@ public class EnemiesCoverPointsManager : MonoBehaviour {
         }
 
         // Rechecked because another enemy may have taken the point during the yields.
-        if (temp != -1 && !allPoints[temp].occupied)
+        if (closest != -1 && !allPoints[closest].occupied)
         {
-            queue[index].SetCoverPoint(temp);
+            queue[index].SetCoverPoint(closest);
         }
         else
         {

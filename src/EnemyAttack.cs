@@ -122,10 +122,10 @@ public class EnemyAttack : MonoBehaviour {
         bulletsLeft--;
         //We raycast from the enemy's eye height towards the player to see if the enemy hit anything with its bullet
         RaycastHit hit;
-        Vector3 fwd = Player.position- EyeHeightPosition();
+        Vector3 direction = Player.position- EyeHeightPosition();
         // The ray aims at the player's pivot from eye height and stops at attackRange or on the
         // first collider in mask.
-        if (Physics.Raycast(EyeHeightPosition(), fwd, out hit, attackRange, mask))
+        if (Physics.Raycast(EyeHeightPosition(), direction, out hit, attackRange, mask))
         {
             Debug.DrawLine(EyeHeightPosition(), hit.point, Color.yellow);
             EmitFireParticle();
@@ -169,8 +169,8 @@ public class EnemyAttack : MonoBehaviour {
     {
         RaycastHit hit;
         Physics.Raycast(transform.position, transform.forward, out hit);
-        Vector3 a = hit.point - transform.position;
-        Vector3 reflection = Vector3.Reflect(a, hit.normal);
+        Vector3 rayDirection = hit.point - transform.position;
+        Vector3 reflection = Vector3.Reflect(rayDirection, hit.normal);
         Debug.DrawLine(transform.position, hit.point, Color.green);
         Debug.DrawRay(hit.point, reflection, Color.red);
 

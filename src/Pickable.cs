@@ -26,11 +26,11 @@ public class Pickable : MonoBehaviour {
         {
                 foreach (Touch touch in Input.touches)
                 {
-                    Vector2 firstTouchPos = touch.position;
+                    Vector2 touchPos = touch.position;
                     // Touch y starts at the bottom, GUI y at the top, so it is flipped before the
                     // hit test.
-                    firstTouchPos.y = Screen.height - firstTouchPos.y;
-                    if (pickableRect.Contains(firstTouchPos) || touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+                    touchPos.y = Screen.height - touchPos.y;
+                    if (pickableRect.Contains(touchPos) || touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary)
                         {

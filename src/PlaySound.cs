@@ -7,7 +7,7 @@ using UnityEngine;
 public class PlaySound : MonoBehaviour {
 
     public static PlaySound instance;
-    AudioSource playsound;
+    AudioSource audioSource;
 	// Use this for initialization
 	void Start () {
         instance = this;
