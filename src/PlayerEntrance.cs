@@ -11,7 +11,6 @@ public class PlayerEntrance : MonoBehaviour {
     {
         // speed is in units per second; speed 4 at 60 fps moves about 0.067 units each frame,
         // stopping exactly at pointB.
-        float ArriveTime = speed * Time.deltaTime;
-        transform.position = Vector3.MoveTowards(transform.position, pointB.position, ArriveTime);
+        transform.position = Vector3.MoveTowards(transform.position, pointB.position, speed * Time.deltaTime);
     }
 }
